@@ -19,7 +19,7 @@ namespace TeenPassionGain
         /// </summary>
         private Dictionary<Pawn, int> lastAge = new Dictionary<Pawn, int>();
         
-        public TeenPassionGainComponent(Game game) : base()
+        public TeenPassionGainComponent(Game game)
         {
         }
         
